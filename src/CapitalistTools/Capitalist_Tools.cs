@@ -1,0 +1,376 @@
+using System.Collections.Generic;
+using UnityEngine;
+using BigNumber;
+using System.Xml.Serialization;
+using System.IO;
+
+namespace CapitalistTools
+{
+    /// <summary>
+    /// Static save and load helpers. Each value lives in its own file under
+    /// Application.persistentDataPath. Per-industry values go in a subfolder named after the
+    /// industry.
+    /// </summary>
+    class MenuTools
+    {
+        public MenuTools()
+        {
+
+        }
+
+        /// <summary>
+        /// Reads the root-level money file. Unlike LoadMoney, a missing file yields 1 without
+        /// writing anything.
+        /// </summary>
+        public static StdBigNumber LoadMoneyOld()
+        {
+            string destination = Path.Combine(Application.persistentDataPath, "totalmoney.dat");
+            FileInfo file = new FileInfo(destination);
+
+            if (!file.Exists)
+            {
+                StdBigNumber totalMoney = new StdBigNumber(1);
+                return totalMoney;
+            }
+
+            else
+            {
+                // The file holds one length-prefixed string written by BinaryWriter.Write(string),
+                // which StdBigNumber parses back.
+                using (BinaryReader reader = new BinaryReader(File.Open(destination, FileMode.Open)))
+                {
+                    string total = reader.ReadString();
+
+                    reader.Close();
+                    return new StdBigNumber(total);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A missing file is created with the starting value 1, so later loads read that file
+        /// rather than falling back to the default.
+        /// </summary>
+        public static StdBigNumber LoadMoney(string industry)
+        {
+            string destination = Path.Combine(Application.persistentDataPath + "/" + industry, "totalmoney.dat");
+            FileInfo file = new FileInfo(destination);
+
+            if (!file.Exists)
+            {
+                StdBigNumber totalMoney = new StdBigNumber(1);
+                // SaveMoney creates the industry folder first, which this path needs.
+                SaveMoney(totalMoney, industry);
+                return totalMoney;
+            }
+
+            else
+            {
+                using (BinaryReader reader = new BinaryReader(File.Open(destination, FileMode.Open)))
+                {
+                    string total = reader.ReadString();
+
+                    reader.Close();
+                    return new StdBigNumber(total);
+                }
+            }
+        }
+
+        public static void SaveMoney(StdBigNumber totalMoney, string industry)
+        {
+            // The folder must exist before File.Create, which does not create directories.
+            string folder = Path.Combine(Application.persistentDataPath, industry);
+            DirectoryInfo directory = new DirectoryInfo(folder);
+            if (!directory.Exists)
+                directory.Create();
+
+            string destination = Path.Combine(Application.persistentDataPath + "/" + industry, "totalmoney.dat");
+
+            // File.Create replaces any earlier save, so the file only ever holds the latest value.
+            using (BinaryWriter writer = new BinaryWriter(File.Create(destination)))
+            {
+                string total = totalMoney.ToString();            
+                writer.Write(total);
+
+                writer.Close();
+            }
+        }
+
+        /// <summary>
+        /// Session money has its own per-industry file, separate from total money, and also starts
+        /// at 1.
+        /// </summary>
+        public static StdBigNumber LoadSessionMoney(string industry)
+        {
+            string destination = Path.Combine(Application.persistentDataPath + "/" + industry, "totalsessionmoney.dat");
+            FileInfo file = new FileInfo(destination);
+
+            if (!file.Exists)
+            {
+                StdBigNumber totalMoney = new StdBigNumber(1);
+                SaveSessionMoney(totalMoney, industry);
+                return totalMoney;
+            }
+
+            else
+            {
+                using (BinaryReader reader = new BinaryReader(File.Open(destination, FileMode.Open)))
+                {
+                    string total = reader.ReadString();
+
+                    reader.Close();
+                    return new StdBigNumber(total);
+                }
+            }
+        }
+
+        public static void SaveSessionMoney(StdBigNumber totalMoney, string industry)
+        {
+            string folder = Path.Combine(Application.persistentDataPath, industry);
+            DirectoryInfo directory = new DirectoryInfo(folder);
+            if (!directory.Exists)
+                directory.Create();
+
+            string destination = Path.Combine(Application.persistentDataPath + "/" + industry, "totalsessionmoney.dat");
+
+            using (BinaryWriter writer = new BinaryWriter(File.Create(destination)))
+            {
+                string total = totalMoney.ToString();
+                writer.Write(total);
+
+                writer.Close();
+            }
+        }
+
+        /// <summary>
+        /// Coins are global: one root-level file shared by every industry, starting at 1.
+        /// </summary>
+        public static StdBigNumber LoadCoins()
+        {
+            string destination = Path.Combine(Application.persistentDataPath, "totalcoins.dat");
+            FileInfo file = new FileInfo(destination);
+
+            if (!file.Exists)
+            {
+                StdBigNumber totalMoney = new StdBigNumber(1);
+                SaveCoins(totalMoney);
+                return totalMoney;
+            }
+
+            else
+            {
+                using (BinaryReader reader = new BinaryReader(File.Open(destination, FileMode.Open)))
+                {
+                    string total = reader.ReadString();
+
+                    reader.Close();
+                    return new StdBigNumber(total);
+                }
+            }
+        }
+
+        /// <summary>
+        /// No folder is created here, because the file goes straight into persistentDataPath.
+        /// </summary>
+        public static void SaveCoins(StdBigNumber totalCoins)
+        {
+            string destination = Path.Combine(Application.persistentDataPath, "totalcoins.dat");
+
+            using (BinaryWriter writer = new BinaryWriter(File.Create(destination)))
+            {
+                string total = totalCoins.ToString();
+                writer.Write(total);
+
+                writer.Close();
+            }
+        }
+
+        /// <summary>
+        /// The multiplier is global like coins and starts at 1.
+        /// </summary>
+        public static StdBigNumber LoadMultiplyer()
+        {
+            string destination = Path.Combine(Application.persistentDataPath, "multiplyer.dat");
+            FileInfo file = new FileInfo(destination);
+
+            if (!file.Exists)
+            {
+                StdBigNumber totalMoney = new StdBigNumber(1);
+                SaveMultiplyer(totalMoney);
+                return totalMoney;
+            }
+
+            else
+            {
+                using (BinaryReader reader = new BinaryReader(File.Open(destination, FileMode.Open)))
+                {
+                    string total = reader.ReadString();
+
+                    reader.Close();
+                    return new StdBigNumber(total);
+                }
+            }
+        }
+
+        public static void SaveMultiplyer(StdBigNumber multiplyer)
+        {
+            string destination = Path.Combine(Application.persistentDataPath, "multiplyer.dat");
+
+            using (BinaryWriter writer = new BinaryWriter(File.Create(destination)))
+            {
+                string total = multiplyer.ToString();
+                writer.Write(total);
+
+                writer.Close();
+            }
+        }
+
+        /// <summary>
+        /// Investment starts at 0, not 1 like money.
+        /// </summary>
+        public static StdBigNumber LoadInvested(string industry)
+        {
+            string destination = Path.Combine(Application.persistentDataPath + "/" + industry, "invested.dat");
+            FileInfo file = new FileInfo(destination);
+
+            if (!file.Exists)
+            {
+                StdBigNumber totalMoney = new StdBigNumber(0);
+                SaveInvested(totalMoney, industry);
+                return totalMoney;
+            }
+
+            else
+            {
+                using (BinaryReader reader = new BinaryReader(File.Open(destination, FileMode.Open)))
+                {
+                    string total = reader.ReadString();
+
+                    reader.Close();
+                    return new StdBigNumber(total);
+                }
+            }
+        }
+
+        public static void SaveInvested(StdBigNumber invested, string industry)
+        {
+            string folder = Path.Combine(Application.persistentDataPath, industry);
+            DirectoryInfo directory = new DirectoryInfo(folder);
+            if (!directory.Exists)
+                directory.Create();
+
+            string destination = Path.Combine(Application.persistentDataPath + "/" + industry, "invested.dat");
+
+            using (BinaryWriter writer = new BinaryWriter(File.Create(destination)))
+            {
+                string total = invested.ToString();
+                writer.Write(total);
+
+                writer.Close();
+            }
+        }
+
+        /// <summary>
+        /// Stored as a single boolean in a file named after the industry, so industry "A" uses
+        /// "A/A.dat". A missing file records the industry as locked.
+        /// </summary>
+        public static bool LoadIndustry(string industry)
+        {
+            string destination = Path.Combine(Application.persistentDataPath + "/" + industry, industry + ".dat");
+            FileInfo file = new FileInfo(destination);
+
+            if (!file.Exists)
+            {
+                bool unlocked = false;
+                SaveIndustry(unlocked, industry);
+                return unlocked;
+            }
+
+            else
+            {
+                using (BinaryReader reader = new BinaryReader(File.Open(destination, FileMode.Open)))
+                {
+                    // Must stay ReadBoolean to match the Write(bool) in SaveIndustry. Reading a
+                    // string here would misread the file.
+                    bool unlocked = reader.ReadBoolean();
+
+                    reader.Close();
+                    return unlocked;
+                }
+            }
+        }
+
+        public static void SaveIndustry(bool unlocked, string industry)
+        {
+            string folder = Path.Combine(Application.persistentDataPath, industry);
+            DirectoryInfo directory = new DirectoryInfo(folder);
+            if (!directory.Exists)
+                directory.Create();
+
+            string destination = Path.Combine(Application.persistentDataPath + "/" + industry, industry + ".dat");
+
+            using (BinaryWriter writer = new BinaryWriter(File.Create(destination)))
+            {
+                bool unlocked2 = unlocked;
+                writer.Write(unlocked2);
+
+                writer.Close();
+            }
+        }
+
+        /// <summary>
+        /// Master-unlock progress starts at 0 and uses the same string format as money.
+        /// </summary>
+        public static StdBigNumber LoadMasterUnlock(string industry)
+        {
+            string destination = Path.Combine(Application.persistentDataPath + "/" + industry, "masterunlock.dat");
+            FileInfo file = new FileInfo(destination);
+
+            if (!file.Exists)
+            {
+                StdBigNumber mU = new StdBigNumber(0);
+                SaveMasterUnlock(mU, industry);
+                return mU;
+            }
+
+            else
+            {
+                using (BinaryReader reader = new BinaryReader(File.Open(destination, FileMode.Open)))
+                {
+                    string mU = reader.ReadString();
+
+                    reader.Close();
+                    return new StdBigNumber(mU);
+                }
+            }
+        }
+
+        public static void SaveMasterUnlock(StdBigNumber masterUnlock, string industry)
+        {
+            string folder = Path.Combine(Application.persistentDataPath, industry);
+            DirectoryInfo directory = new DirectoryInfo(folder);
+            if (!directory.Exists)
+                directory.Create();
+
+            string destination = Path.Combine(Application.persistentDataPath + "/" + industry, "masterunlock.dat");
+
+            using (BinaryWriter writer = new BinaryWriter(File.Create(destination)))
+            {
+                string total = masterUnlock.ToString();
+                writer.Write(total);
+
+                writer.Close();
+            }
+        }
+    }
+}
+
+/// <summary>
+/// XML shape: a ScalesCollection root holding a Scales element with one Name child per entry.
+/// </summary>
+[XmlRoot("ScalesCollection")]
+public class Scales
+{
+    [XmlArray("Scales")][XmlArrayItem("Name")]
+    public List<string> scales = new List<string>();
+}
