@@ -4,6 +4,9 @@ using System.Net.Sockets;
 using UnityEngine;
 public class TimeCheck : MonoBehaviour
 {
+    /// <summary>The time server's name.</summary>
+    public static string server = "time.windows.com";
+
     public static DateTime GetNetworkTime()
     {
         var ntpData = new byte[48];
@@ -13,7 +16,7 @@ public class TimeCheck : MonoBehaviour
         DateTime dateTime = new DateTime(1900, 1, 1);
         try
         {
-            var addresses = Dns.GetHostEntry("time.windows.com").AddressList;
+            var addresses = Dns.GetHostEntry(server).AddressList;
             var ipEndPoint = new IPEndPoint(addresses[0], 123);
             var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             socket.Connect(ipEndPoint);

@@ -3,6 +3,7 @@ using UnityEngine;
 using BigNumber;
 using System.Xml.Serialization;
 using System.IO;
+using System;
 
 namespace CapitalistTools
 {
@@ -360,6 +361,235 @@ namespace CapitalistTools
                 writer.Write(total);
 
                 writer.Close();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The industry's current money and its text. Amounts of 1000 and more are shown as their
+    /// leading digits with two decimals and the name of their power of 1000 from Scales.xml.
+    /// </summary>
+    class MoneyTools
+    {
+        static Scales scales;
+
+        public static void LoadScales()
+        {
+            TextAsset asset = Resources.Load<TextAsset>("Scales");
+            XmlSerializer serializer = new XmlSerializer(typeof(Scales));
+
+            using (StringReader reader = new StringReader(asset.text))
+            {
+                scales = (Scales)serializer.Deserialize(reader);
+            }
+        }
+
+        /// <summary>
+        /// Current money starts at 1, like the total in MenuTools, but has a file of its own.
+        /// </summary>
+        public static StdBigNumber LoadMoney(string industry)
+        {
+            string destination = Path.Combine(Application.persistentDataPath + "/" + industry, "money.dat");
+            FileInfo file = new FileInfo(destination);
+
+            if (!file.Exists)
+            {
+                StdBigNumber money = new StdBigNumber(1);
+                SaveMoney(money, industry);
+                return money;
+            }
+
+            else
+            {
+                using (BinaryReader reader = new BinaryReader(File.Open(destination, FileMode.Open)))
+                {
+                    return new StdBigNumber(reader.ReadString());
+                }
+            }
+        }
+
+        public static void SaveMoney(StdBigNumber money, string industry)
+        {
+            string folder = Path.Combine(Application.persistentDataPath, industry);
+            Directory.CreateDirectory(folder);
+
+            using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(folder, "money.dat"))))
+            {
+                writer.Write(money.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 999 reads "999", 1000 reads "1.00" and 10^14 reads "100.00".
+        /// </summary>
+        public static string GetFormatedMoneyText(StdBigNumber money)
+        {
+            string digits = money.ToString();
+
+            if (digits.Length < 4)
+            {
+                return digits;
+            }
+
+            int lead = digits.Length - (digits.Length - 1) / 3 * 3;
+            return digits.Substring(0, lead) + "." + digits.Substring(lead, 2);
+        }
+
+        public static string GetFormatedMoneyText2(StdBigNumber money)
+        {
+            return GetFormatedMoneyText(money);
+        }
+
+        /// <summary>
+        /// "" below 1000, then K, M, B, T... so 10^14 is "T" and 10^23 is "S".
+        /// </summary>
+        public static string GetScaleName(StdBigNumber money)
+        {
+            int powers = (money.ToString().Length - 1) / 3;
+
+            if (powers == 0)
+            {
+                return string.Empty;
+            }
+
+            return scales.scales[powers - 1];
+        }
+    }
+
+    /// <summary>
+    /// Times kept as DateTime.ToBinary: each industry's last save, from which the time away is
+    /// measured, and the end of the ad's 2x boost.
+    /// </summary>
+    class TimeTools
+    {
+        public static void SaveTime(string industry)
+        {
+            string folder = Path.Combine(Application.persistentDataPath, industry);
+            Directory.CreateDirectory(folder);
+
+            using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(folder, "time.dat"))))
+            {
+                writer.Write(TimeCheck.GetNetworkTime().ToBinary());
+            }
+        }
+
+        /// <summary>
+        /// Seconds from the industry's last SaveTime to now; none when it was never saved.
+        /// </summary>
+        public static double SecondsAway(string industry)
+        {
+            string destination = Path.Combine(Application.persistentDataPath + "/" + industry, "time.dat");
+
+            if (!File.Exists(destination))
+            {
+                return 0;
+            }
+
+            using (BinaryReader reader = new BinaryReader(File.Open(destination, FileMode.Open)))
+            {
+                return (TimeCheck.GetNetworkTime() - DateTime.FromBinary(reader.ReadInt64())).TotalSeconds;
+            }
+        }
+
+        public static void SaveTime2(DateTime time)
+        {
+            using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(Application.persistentDataPath, "time2.dat"))))
+            {
+                writer.Write(time.ToBinary());
+            }
+        }
+
+        /// <summary>
+        /// A boost that was never saved has long ended.
+        /// </summary>
+        public static DateTime LoadTime2()
+        {
+            string destination = Path.Combine(Application.persistentDataPath, "time2.dat");
+
+            if (!File.Exists(destination))
+            {
+                return DateTime.MinValue;
+            }
+
+            using (BinaryReader reader = new BinaryReader(File.Open(destination, FileMode.Open)))
+            {
+                return DateTime.FromBinary(reader.ReadInt64());
+            }
+        }
+    }
+
+    /// <summary>
+    /// States as XML, one file per asset, in the industry's BusinessStates, ManagerStates,
+    /// UpgradeStates and InvestorClubStates folders.
+    /// </summary>
+    class States
+    {
+        /// <summary>
+        /// Null when the business was never saved, which GameManager takes as a new game.
+        /// </summary>
+        public static BusinessState LoadBusinessState(string name, string industry)
+        {
+            return Load<BusinessState>(name, industry, "BusinessStates");
+        }
+
+        public static void SaveBusinessState(BusinessState state, string name, string industry)
+        {
+            Save(state, name, industry, "BusinessStates");
+        }
+
+        public static UnlockState LoadManagerState(string name, string industry)
+        {
+            return Load<UnlockState>(name, industry, "ManagerStates") ?? new UnlockState();
+        }
+
+        public static void SaveManagerState(UnlockState state, string name, string industry)
+        {
+            Save(state, name, industry, "ManagerStates");
+        }
+
+        public static UnlockState LoadUpgradeState(string name, string industry)
+        {
+            return Load<UnlockState>(name, industry, "UpgradeStates") ?? new UnlockState();
+        }
+
+        public static void SaveUpgradeState(UnlockState state, string name, string industry)
+        {
+            Save(state, name, industry, "UpgradeStates");
+        }
+
+        public static UnlockState LoadInvestorClubState(string name, string industry)
+        {
+            return Load<UnlockState>(name, industry, "InvestorClubStates") ?? new UnlockState();
+        }
+
+        public static void SaveInvestorClubState(UnlockState state, string name, string industry)
+        {
+            Save(state, name, industry, "InvestorClubStates");
+        }
+
+        static T Load<T>(string name, string industry, string kind) where T : class
+        {
+            string destination = Path.Combine(Application.persistentDataPath, industry, kind, name + ".xml");
+
+            if (!File.Exists(destination))
+            {
+                return null;
+            }
+
+            using (FileStream stream = File.Open(destination, FileMode.Open))
+            {
+                return (T)new XmlSerializer(typeof(T)).Deserialize(stream);
+            }
+        }
+
+        static void Save<T>(T state, string name, string industry, string kind)
+        {
+            string folder = Path.Combine(Application.persistentDataPath, industry, kind);
+            Directory.CreateDirectory(folder);
+
+            using (FileStream stream = File.Create(Path.Combine(folder, name + ".xml")))
+            {
+                new XmlSerializer(typeof(T)).Serialize(stream, state);
             }
         }
     }
