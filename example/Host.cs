@@ -1,7 +1,7 @@
 // The host: plays Unity's part for MainScene, which is not written. It builds the scene in code,
 // runs the player loop and reads one command a line from standard input:
 //   <object> <method> [argument]   calls that public method on the active object of that name
-//   wait <seconds>                 runs frames for that long
+//   wait <seconds>                 runs frames for that long (none while paused: the time passes away)
 //   pause / resume                 OnApplicationFocus(false / true)
 //   escape                         presses Escape for one frame
 // After each line it runs a frame and prints the texts and panels that changed.
@@ -20,6 +20,8 @@ public static class Host
 {
     static Dictionary<Text, string> shownTexts = new Dictionary<Text, string>();
     static Dictionary<GameObject, bool> shownPanels = new Dictionary<GameObject, bool>();
+    static readonly HashSet<GameObject> panels = new HashSet<GameObject>();
+    static bool paused;
 
     public static void Main()
     {
@@ -36,6 +38,7 @@ public static class Host
     public static string Boot()
     {
         Application.quitRequested = false;
+        paused = false;
         TimeCheck.server = "127.0.0.1";
         NtpResponder.Start("127.0.0.1");
         SceneManager.Register("MainScene", BuildMainScene);
@@ -62,14 +65,16 @@ public static class Host
                     while (DateTime.Now < end)
                     {
                         Thread.Sleep(20);
-                        EngineLoop.Frame();
+                        if (!paused)
+                        {
+                            EngineLoop.Frame();
+                        }
                     }
                     break;
                 case "pause":
-                    EngineLoop.Send("OnApplicationFocus", false);
-                    break;
                 case "resume":
-                    EngineLoop.Send("OnApplicationFocus", true);
+                    paused = words[0] == "pause";
+                    EngineLoop.Send("OnApplicationFocus", !paused);
                     break;
                 case "escape":
                     Input.Press(KeyCode.Escape);
@@ -124,20 +129,24 @@ public static class Host
         throw new ArgumentException(words[0] + " has no method " + string.Join(" ", words.Skip(1)));
     }
 
-    /// <summary>Each Text whose text changed and each panel that opened or closed.</summary>
+    /// <summary>Each Text whose text changed and each panel (a GameObject field) that opened or closed.</summary>
     static string Changes()
     {
         StringBuilder output = new StringBuilder();
         Dictionary<Text, string> texts = new Dictionary<Text, string>();
-        Dictionary<GameObject, bool> panels = new Dictionary<GameObject, bool>();
+        Dictionary<GameObject, bool> panelsActive = new Dictionary<GameObject, bool>();
 
         foreach (GameObject gameObject in GameObject.live)
         {
-            if (shownPanels.TryGetValue(gameObject, out bool wasActive) && wasActive != gameObject.activeSelf)
+            // A panel starts closed.
+            if (panels.Contains(gameObject))
             {
-                output.AppendLine(PathOf(gameObject) + (gameObject.activeSelf ? " opened" : " closed"));
+                if (shownPanels.GetValueOrDefault(gameObject) != gameObject.activeSelf)
+                {
+                    output.AppendLine(PathOf(gameObject) + (gameObject.activeSelf ? " opened" : " closed"));
+                }
+                panelsActive[gameObject] = gameObject.activeSelf;
             }
-            panels[gameObject] = gameObject.activeSelf;
 
             foreach (Text text in gameObject.components.OfType<Text>())
             {
@@ -150,7 +159,7 @@ public static class Host
         }
 
         shownTexts = texts;
-        shownPanels = panels;
+        shownPanels = panelsActive;
         return output.ToString();
     }
 
@@ -167,6 +176,7 @@ public static class Host
     /// </summary>
     public static void BuildMainScene()
     {
+        panels.Clear();
         UIManager ui = new GameObject("UIManager").AddComponent<UIManager>();
         GameManager gameManager = new GameObject("GameManager").AddComponent<GameManager>();
         CoinManagement coinManagement = new GameObject("CoinManagement").AddComponent<CoinManagement>();
@@ -186,6 +196,7 @@ public static class Host
         {
             tutorialManager.tutorials[i] = Child(tutorialManager.tutorial.transform, "Tutorial" + i);
             tutorialManager.tutorials[i].SetActive(false);
+            panels.Add(tutorialManager.tutorials[i]);
         }
 
         Fill(ui);
@@ -217,6 +228,7 @@ public static class Host
                 if (type == typeof(GameObject))
                 {
                     child.SetActive(false);
+                    panels.Add(child);
                     field.SetValue(component, child);
                 }
                 else
