@@ -372,6 +372,7 @@ public class JobTests
         Assert.Equal(Big("999999"), Game.totalMoney);
         Assert.Equal(7, Game.currentInvestors);
         Assert.True(Shop.info.state.hasManager);
+        Assert.Null(Element<ManagerUIElement>("CornerShopManager"));
         Assert.Equal(6f, Shop.info.state.currentRevenueMultiplier);
         Assert.Null(Element<UpgradesUIElement>("CornerShopUpgrade"));
         Assert.Null(Element<InvestorClubUIElement>("AllProfitClub"));
