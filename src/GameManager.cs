@@ -692,6 +692,7 @@ public class GameManager : MonoBehaviour
     public void FreeInvestors()
     {
         currentInvestors += totalNewWaiting;
+        totalNewWaiting = 0;
 
         foreach (var item in businessGOs)
         {
@@ -1401,12 +1402,14 @@ public class GameManager : MonoBehaviour
         else if (result == ShowResult.Skipped)
         {
             Debug.LogWarning("Video was skipped - Do NOT reward the player");
+            doubleIncomeCheck = false;
             MessageBox("Video Skipped", "We have detected that the video ad has been skipped, please watch it in full to receive your reward");
 
         }
         else if (result == ShowResult.Failed)
         {
             Debug.LogError("Video failed to show");
+            doubleIncomeCheck = false;
             MessageBox("Video Failed", "Unfortunately we are unable to provide a video ad at this moment in time, please try again");
             
         }

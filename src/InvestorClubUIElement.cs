@@ -58,6 +58,7 @@ public class InvestorClubUIElement : MonoBehaviour
         // was last enabled.
         if(GameManager.instance.HasEnoughInvestors(info.cost))
         {
+        GameManager.instance.currentInvestors -= new BigNumber.StdBigNumber(info.cost);
         info.state.isUnlocked = true;
         if(info.allBusinesses && !info.speed) 
         {

@@ -18,7 +18,7 @@ public class TimeCheck : MonoBehaviour
         {
             var addresses = Dns.GetHostEntry(server).AddressList;
             var ipEndPoint = new IPEndPoint(addresses[0], 123);
-            var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            using var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             socket.Connect(ipEndPoint);
             socket.ReceiveTimeout = 1000;
             socket.Send(ntpData);
@@ -35,9 +35,8 @@ public class TimeCheck : MonoBehaviour
         {
             Debug.Log("Could not get NTP time");
             Debug.Log(e);
-            // The fallback uses the device clock, so callers cannot tell network time from local
-            // time.
-            dateTime = DateTime.Now.ToLocalTime();
+            // The fallback uses the device clock, in UTC as the server's time is.
+            dateTime = DateTime.UtcNow;
         }
         
         return dateTime;

@@ -161,6 +161,14 @@ public class JobTests
         Run("GameManager x10Income");
         Assert.InRange(long.Parse(GameManager.money.ToString()), 10 * earned, 10 * earned + 1);
         Assert.Equal(0, GameManager.coins);
+
+        // A skipped ad leaves the next time away counted as before.
+        Advertisement.result = ShowResult.Skipped;
+        Assert.Contains("Video Skipped", Run("GameManager DoubleIncome"));
+        Run("pause");
+        NtpResponder.offset = TimeSpan.FromHours(3);
+        Assert.Contains("UIManager/startUpScreen opened", Run("resume"));
+        Assert.InRange(long.Parse(GameManager.newEarnedOffline.ToString()), 7200, 7300);
     }
 
     [Fact]
@@ -213,7 +221,7 @@ public class JobTests
         Run("CornerShopClub ApplyInvestorClubReward");
         Assert.Equal(1f, Shop.info.state.currentRevenueMultiplier);
 
-        Game.currentInvestors = 10;
+        Game.currentInvestors = 16;
         Run("CornerShopClub ButtonsChange");
         Assert.True(club.buyButton.interactable);
         club.buyButton.onClick.Invoke();
@@ -222,6 +230,7 @@ public class JobTests
         Assert.Equal(6f, Shop.info.state.currentRevenueMultiplier);
         Assert.Contains("CornerShop/unlockText: x2 Speed", Run("AllSpeedClub ApplyInvestorClubReward"));
         Assert.Equal(0.5f, Shop.info.state.revenueProgressBarTime);
+        Assert.Equal(0, Game.currentInvestors);
         Assert.Equal(0, Game.ui.investorClubContainer.childCount);
 
         Restart();
@@ -370,7 +379,7 @@ public class JobTests
         Assert.Equal(42, GameManager.coins);
         Assert.Equal(3, GameManager.multiplyer);
         Assert.Equal(Big("999999"), Game.totalMoney);
-        Assert.Equal(7, Game.currentInvestors);
+        Assert.Equal(2, Game.currentInvestors);
         Assert.True(Shop.info.state.hasManager);
         Assert.Null(Element<ManagerUIElement>("CornerShopManager"));
         Assert.Equal(6f, Shop.info.state.currentRevenueMultiplier);
@@ -416,8 +425,14 @@ public class JobTests
         NtpResponder.offset = TimeSpan.FromHours(2);
         Assert.InRange(TimeCheck.GetNetworkTime() - DateTime.UtcNow, TimeSpan.FromMinutes(119), TimeSpan.FromMinutes(121));
 
+        // The device clock in UTC too, whatever the device's time zone.
         TimeCheck.server = "127.0.0.2";
-        Assert.InRange(TimeCheck.GetNetworkTime() - DateTime.Now, TimeSpan.FromSeconds(-5), TimeSpan.FromSeconds(5));
+        string zone = Environment.GetEnvironmentVariable("TZ");
+        Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+        TimeZoneInfo.ClearCachedData();
+        Assert.InRange(TimeCheck.GetNetworkTime() - DateTime.UtcNow, TimeSpan.FromSeconds(-5), TimeSpan.FromSeconds(5));
+        Environment.SetEnvironmentVariable("TZ", zone);
+        TimeZoneInfo.ClearCachedData();
         TimeCheck.server = "127.0.0.1";
     }
 
