@@ -108,9 +108,9 @@ namespace CapitalistTools
 
             if (!file.Exists)
             {
-                StdBigNumber totalMoney = new StdBigNumber(1);
-                SaveSessionMoney(totalMoney, industry);
-                return totalMoney;
+                StdBigNumber sessionMoney = new StdBigNumber(1);
+                SaveSessionMoney(sessionMoney, industry);
+                return sessionMoney;
             }
 
             else
@@ -153,9 +153,9 @@ namespace CapitalistTools
 
             if (!file.Exists)
             {
-                StdBigNumber totalMoney = new StdBigNumber(1);
-                SaveCoins(totalMoney);
-                return totalMoney;
+                StdBigNumber coins = new StdBigNumber(1);
+                SaveCoins(coins);
+                return coins;
             }
 
             else
@@ -196,9 +196,9 @@ namespace CapitalistTools
 
             if (!file.Exists)
             {
-                StdBigNumber totalMoney = new StdBigNumber(1);
-                SaveMultiplyer(totalMoney);
-                return totalMoney;
+                StdBigNumber multiplyer = new StdBigNumber(1);
+                SaveMultiplyer(multiplyer);
+                return multiplyer;
             }
 
             else
@@ -236,9 +236,9 @@ namespace CapitalistTools
 
             if (!file.Exists)
             {
-                StdBigNumber totalMoney = new StdBigNumber(0);
-                SaveInvested(totalMoney, industry);
-                return totalMoney;
+                StdBigNumber invested = new StdBigNumber(0);
+                SaveInvested(invested, industry);
+                return invested;
             }
 
             else
@@ -312,8 +312,7 @@ namespace CapitalistTools
 
             using (BinaryWriter writer = new BinaryWriter(File.Create(destination)))
             {
-                bool unlocked2 = unlocked;
-                writer.Write(unlocked2);
+                writer.Write(unlocked);
 
                 writer.Close();
             }
@@ -329,19 +328,19 @@ namespace CapitalistTools
 
             if (!file.Exists)
             {
-                StdBigNumber mU = new StdBigNumber(0);
-                SaveMasterUnlock(mU, industry);
-                return mU;
+                StdBigNumber masterUnlock = new StdBigNumber(0);
+                SaveMasterUnlock(masterUnlock, industry);
+                return masterUnlock;
             }
 
             else
             {
                 using (BinaryReader reader = new BinaryReader(File.Open(destination, FileMode.Open)))
                 {
-                    string mU = reader.ReadString();
+                    string total = reader.ReadString();
 
                     reader.Close();
-                    return new StdBigNumber(mU);
+                    return new StdBigNumber(total);
                 }
             }
         }
