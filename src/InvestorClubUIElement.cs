@@ -46,7 +46,7 @@ public class InvestorClubUIElement : MonoBehaviour
             effect.text = string.Empty + info.appliesToBusiness.name + "\nProfit x" + info.revenueMultiplier.ToString(); 
         }
 
-        costText.text = string.Empty + MoneyTools.GetFormatedMoneyText2((BigNumber.StdBigNumber)info.cost) + MoneyTools.GetScaleName(info.cost);
+        costText.text = string.Empty + MoneyTools.GetFormatedMoneyText(info.cost) + MoneyTools.GetScaleName(info.cost);
         // Each call adds another listener, so SetupUI is meant to run once per element.
         buyButton.onClick.AddListener (ApplyInvestorClubReward);
         ButtonsChange();

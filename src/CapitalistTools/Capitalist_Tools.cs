@@ -434,11 +434,6 @@ namespace CapitalistTools
             return digits.Substring(0, lead) + "." + digits.Substring(lead, 2);
         }
 
-        public static string GetFormatedMoneyText2(StdBigNumber money)
-        {
-            return GetFormatedMoneyText(money);
-        }
-
         /// <summary>
         /// "" below 1000, then K, M, B, T... so 10^14 is "T" and 10^23 is "S".
         /// </summary>
