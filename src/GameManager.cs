@@ -466,7 +466,7 @@ public class GameManager : MonoBehaviour
     void Update()
     {
         totalMultiplyer.text = "X" + multiplyer.ToString();
-        totalCoins.text = string.Empty + coins.ToString();
+        totalCoins.text = coins.ToString();
         totalMoneyEarned.text = "$" + MoneyTools.GetFormatedMoneyText(totalMoney) + MoneyTools.GetScaleName(totalMoney);
 
         if (!UIManager.paid2xOn)
@@ -486,7 +486,7 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                watchTimerText.text = string.Empty + savedTime.Subtract(eobj).Hours.ToString("00") + ":" + savedTime.Subtract(eobj).Minutes.ToString("00") + ":" + savedTime.Subtract(eobj).Seconds.ToString("00");
+                watchTimerText.text = savedTime.Subtract(eobj).Hours.ToString("00") + ":" + savedTime.Subtract(eobj).Minutes.ToString("00") + ":" + savedTime.Subtract(eobj).Seconds.ToString("00");
 
                 if (!active)
                 {
@@ -938,7 +938,7 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                currentInvested.text = string.Empty + MoneyTools.GetFormatedMoneyText(currentInvestors) + MoneyTools.GetScaleName(currentInvestors) + string.Empty;
+                currentInvested.text = MoneyTools.GetFormatedMoneyText(currentInvestors) + MoneyTools.GetScaleName(currentInvestors);
             }
 
 
@@ -952,8 +952,8 @@ public class GameManager : MonoBehaviour
             StdBigNumber investment = new StdBigNumber(_investors);
             totalNewWaiting = investment;
 
-            currentInvested.text = string.Empty + MoneyTools.GetFormatedMoneyText(currentInvestors) + MoneyTools.GetScaleName(currentInvestors);
-            waitingInvestment.text = string.Empty + MoneyTools.GetFormatedMoneyText(totalNewWaiting) + MoneyTools.GetScaleName(totalNewWaiting);
+            currentInvested.text = MoneyTools.GetFormatedMoneyText(currentInvestors) + MoneyTools.GetScaleName(currentInvestors);
+            waitingInvestment.text = MoneyTools.GetFormatedMoneyText(totalNewWaiting) + MoneyTools.GetScaleName(totalNewWaiting);
         }
     }
 
@@ -1361,8 +1361,8 @@ public class GameManager : MonoBehaviour
             ui.CloseStartUpScreen();
 
             x10Box.SetActive(true);
-            x10From.text = "$" + MoneyTools.GetFormatedMoneyText(newEarnedOffline * multiplyer) + MoneyTools.GetScaleName(newEarnedOffline * multiplyer) + string.Empty;
-            x10To.text = "$" + MoneyTools.GetFormatedMoneyText((newEarnedOffline * multiplyer) * 10) + MoneyTools.GetScaleName((newEarnedOffline * multiplyer) * 10) + string.Empty;
+            x10From.text = "$" + MoneyTools.GetFormatedMoneyText(newEarnedOffline * multiplyer) + MoneyTools.GetScaleName(newEarnedOffline * multiplyer);
+            x10To.text = "$" + MoneyTools.GetFormatedMoneyText((newEarnedOffline * multiplyer) * 10) + MoneyTools.GetScaleName((newEarnedOffline * multiplyer) * 10);
 
             coins = coins - 5;
 
@@ -1395,8 +1395,8 @@ public class GameManager : MonoBehaviour
             doubleIncomeCheck = false;
 
             doubleBox.SetActive(true);
-            doubleFrom.text = "$" + MoneyTools.GetFormatedMoneyText(newEarnedOffline * multiplyer) + MoneyTools.GetScaleName(newEarnedOffline * multiplyer) + string.Empty;
-            doubleTo.text = "$" + MoneyTools.GetFormatedMoneyText((newEarnedOffline * multiplyer) * 2) + MoneyTools.GetScaleName((newEarnedOffline * multiplyer) * 2) + string.Empty;
+            doubleFrom.text = "$" + MoneyTools.GetFormatedMoneyText(newEarnedOffline * multiplyer) + MoneyTools.GetScaleName(newEarnedOffline * multiplyer);
+            doubleTo.text = "$" + MoneyTools.GetFormatedMoneyText((newEarnedOffline * multiplyer) * 2) + MoneyTools.GetScaleName((newEarnedOffline * multiplyer) * 2);
 
         }
         else if (result == ShowResult.Skipped)

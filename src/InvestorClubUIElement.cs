@@ -43,10 +43,10 @@ public class InvestorClubUIElement : MonoBehaviour
         else 
         {
             icon.sprite = info.appliesToBusiness.icon;
-            effect.text = string.Empty + info.appliesToBusiness.name + "\nProfit x" + info.revenueMultiplier.ToString(); 
+            effect.text = info.appliesToBusiness.name + "\nProfit x" + info.revenueMultiplier.ToString(); 
         }
 
-        costText.text = string.Empty + MoneyTools.GetFormatedMoneyText(info.cost) + MoneyTools.GetScaleName(info.cost);
+        costText.text = MoneyTools.GetFormatedMoneyText(info.cost) + MoneyTools.GetScaleName(info.cost);
         // Each call adds another listener, so SetupUI is meant to run once per element.
         buyButton.onClick.AddListener (ApplyInvestorClubReward);
         ButtonsChange();
