@@ -67,7 +67,7 @@ public class GameManager : MonoBehaviour
     public Text multibuyText;
     public int multibuyClick = 0;
     public Text watchTimerText;
-    DateTime savedTime;
+    DateTime adBoostEnd;
     bool active;
     public Text industryText;
 
@@ -441,7 +441,7 @@ public class GameManager : MonoBehaviour
         }
 
         businessGOs = GameObject.FindGameObjectsWithTag("Business");
-        savedTime = TimeTools.LoadTime2();
+        adBoostEnd = TimeTools.LoadAdBoostEnd();
 
         if (upgradesList.Count < 20)
         {
@@ -471,28 +471,28 @@ public class GameManager : MonoBehaviour
 
         if (!UIManager.paid2xOn)
         {
-            DateTime eobj = DateTime.Now;
+            DateTime now = DateTime.Now;
 
-            if (savedTime.Subtract(eobj).Hours <= 0 && savedTime.Subtract(eobj).Minutes <= 0 && savedTime.Subtract(eobj).Seconds <= 0)
+            if (adBoostEnd.Subtract(now).Hours <= 0 && adBoostEnd.Subtract(now).Minutes <= 0 && adBoostEnd.Subtract(now).Seconds <= 0)
             {
                 watchTimerText.text = "00:00:00";
 
-                foreach (GameObject businesses in businessGOs)
+                foreach (GameObject business in businessGOs)
                 {
-                    businesses.GetComponent<BusinessUIElement>().boost2x = false;
+                    business.GetComponent<BusinessUIElement>().boost2x = false;
                 }
 
                 active = false;
             }
             else
             {
-                watchTimerText.text = savedTime.Subtract(eobj).Hours.ToString("00") + ":" + savedTime.Subtract(eobj).Minutes.ToString("00") + ":" + savedTime.Subtract(eobj).Seconds.ToString("00");
+                watchTimerText.text = adBoostEnd.Subtract(now).Hours.ToString("00") + ":" + adBoostEnd.Subtract(now).Minutes.ToString("00") + ":" + adBoostEnd.Subtract(now).Seconds.ToString("00");
 
                 if (!active)
                 {
-                    foreach (GameObject businesses in businessGOs)
+                    foreach (GameObject business in businessGOs)
                     {
-                        businesses.GetComponent<BusinessUIElement>().boost2x = true;
+                        business.GetComponent<BusinessUIElement>().boost2x = true;
                     }
                 }
 
@@ -1330,11 +1330,9 @@ public class GameManager : MonoBehaviour
         {
             Debug.Log("Video completed - Offer a reward to the player");
 
-            DateTime test = DateTime.Now;
-            test = test.AddHours(4);
-            TimeTools.SaveTime2(test);
+            TimeTools.SaveAdBoostEnd(DateTime.Now.AddHours(4));
 
-            savedTime = TimeTools.LoadTime2();
+            adBoostEnd = TimeTools.LoadAdBoostEnd();
 
             MessageBox("2x Multiplier Added", "Whoo hoo!\nYou have received your reward!\nTake advantage of it right now!");
 

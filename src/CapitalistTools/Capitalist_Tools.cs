@@ -485,7 +485,7 @@ namespace CapitalistTools
             }
         }
 
-        public static void SaveTime2(DateTime time)
+        public static void SaveAdBoostEnd(DateTime time)
         {
             using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(Application.persistentDataPath, "time2.dat"))))
             {
@@ -496,7 +496,7 @@ namespace CapitalistTools
         /// <summary>
         /// A boost that was never saved has long ended.
         /// </summary>
-        public static DateTime LoadTime2()
+        public static DateTime LoadAdBoostEnd()
         {
             string destination = Path.Combine(Application.persistentDataPath, "time2.dat");
 
