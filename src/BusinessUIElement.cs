@@ -191,7 +191,7 @@ public class BusinessUIElement : MonoBehaviour
         {
             StdBigNumber earned = Whole(Revenue() * Math.Floor(seconds / info.state.revenueProgressBarTime));
             GameManager.instance.AddMoney(earned);
-            GameManager.instance.AddMoney2(earned);
+            GameManager.instance.AddFastForwardEarnings(earned);
         }
     }
 

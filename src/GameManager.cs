@@ -752,7 +752,7 @@ public class GameManager : MonoBehaviour
         sessionMoney += (_amount * multiplyer);
     }
 
-    public void AddMoney2(StdBigNumber _amount)
+    public void AddFastForwardEarnings(StdBigNumber _amount)
     {
         fastForwardEarningsTemp += (_amount * multiplyer);
     }
