@@ -815,7 +815,7 @@ public class GameManager : MonoBehaviour
     }
 
     //Investor club additions
-    public void AllWebsites(float multiplier)
+    public void AllBusinessesProfit(float multiplier)
     {
         foreach (var item in businessGOs)
         {
@@ -827,7 +827,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public void AllWebsitesSpeed(float multiplier)
+    public void AllBusinessesSpeed(float multiplier)
     {
         foreach (var item in businessGOs)
         {

@@ -62,13 +62,13 @@ public class InvestorClubUIElement : MonoBehaviour
         info.state.isUnlocked = true;
         if(info.allBusinesses && !info.speed) 
         {
-            GameManager.instance.AllWebsites(info.revenueMultiplier);
+            GameManager.instance.AllBusinessesProfit(info.revenueMultiplier);
             print("Right!");
         }    
         
         else if(info.allBusinesses && info.speed) 
         {
-            GameManager.instance.AllWebsitesSpeed(info.revenueMultiplier);
+            GameManager.instance.AllBusinessesSpeed(info.revenueMultiplier);
         }
 
         else 
