@@ -409,12 +409,12 @@ public class GameManager : MonoBehaviour
         }
 
         //Facebook
-        int waiting2 = PlayerPrefs.GetInt("WaitingToo");
-        waiting2++;
+        int facebookWaiting = PlayerPrefs.GetInt("WaitingToo");
+        facebookWaiting++;
 
-        PlayerPrefs.SetInt("WaitingToo", waiting2);
+        PlayerPrefs.SetInt("WaitingToo", facebookWaiting);
 
-        if (waiting2 == 3)
+        if (facebookWaiting == 3)
         {
             facebookBox.SetActive(true);
         }
@@ -970,28 +970,28 @@ public class GameManager : MonoBehaviour
             {
                 print("Reset");
 
-                string path = Path.Combine(Application.persistentDataPath + "/" + industry.ToString(), "BusinessStates");
-                if (Directory.Exists(path))
+                string businessStates = Path.Combine(Application.persistentDataPath + "/" + industry.ToString(), "BusinessStates");
+                if (Directory.Exists(businessStates))
                 {
-                    Directory.Delete(path, true);
+                    Directory.Delete(businessStates, true);
                 }
 
-                string path2 = Path.Combine(Application.persistentDataPath + "/" + industry.ToString(), "ManagerStates");
-                if (Directory.Exists(path2))
+                string managerStates = Path.Combine(Application.persistentDataPath + "/" + industry.ToString(), "ManagerStates");
+                if (Directory.Exists(managerStates))
                 {
-                    Directory.Delete(path2, true);
+                    Directory.Delete(managerStates, true);
                 }
 
-                string path3 = Path.Combine(Application.persistentDataPath + "/" + industry.ToString(), "UpgradeStates");
-                if (Directory.Exists(path3))
+                string upgradeStates = Path.Combine(Application.persistentDataPath + "/" + industry.ToString(), "UpgradeStates");
+                if (Directory.Exists(upgradeStates))
                 {
-                    Directory.Delete(path3, true);
+                    Directory.Delete(upgradeStates, true);
                 }
 
-                string path4 = Path.Combine(Application.persistentDataPath + "/" + industry.ToString(), "InvestorClubStates");
-                if (Directory.Exists(path4))
+                string investorClubStates = Path.Combine(Application.persistentDataPath + "/" + industry.ToString(), "InvestorClubStates");
+                if (Directory.Exists(investorClubStates))
                 {
-                    Directory.Delete(path4, true);
+                    Directory.Delete(investorClubStates, true);
                 }
 
 
