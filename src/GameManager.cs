@@ -596,8 +596,7 @@ public class GameManager : MonoBehaviour
 
     public void LoseMoney(string _amount)
     {
-        StdBigNumber temp = new StdBigNumber(_amount);
-        money -= temp;
+        money -= new StdBigNumber(_amount);
 
         ui.UpdateMoneyText(MoneyTools.GetFormatedMoneyText(money), MoneyTools.GetScaleName(money));
 
@@ -1353,7 +1352,7 @@ public class GameManager : MonoBehaviour
 
     public void x10Income()
     {
-        if (coins >= (StdBigNumber)5)
+        if (coins >= 5)
         {
             AddMoney(newEarnedOffline * 10);
             ui.CloseStartUpScreen();
