@@ -23,42 +23,42 @@ public class TutorialManager : MonoBehaviour
       // harmlessly.
       if(PlayerPrefs.GetInt("TutorialFinished")==0){
           // Stage N shows panel N and hides panel N-1; the array needs at least 8 panels.
-          int obj = PlayerPrefs.GetInt("TutorialStage");
-            if(obj== 0){
-                tutorials[obj].SetActive(true);
+          int stage = PlayerPrefs.GetInt("TutorialStage");
+            if(stage== 0){
+                tutorials[stage].SetActive(true);
             }
-              else if(obj==1){
-                tutorials[obj].SetActive(true);
-                tutorials[obj-1].SetActive(false);
+              else if(stage==1){
+                tutorials[stage].SetActive(true);
+                tutorials[stage-1].SetActive(false);
             }
-            else if(obj==2){
-                tutorials[obj].SetActive(true);
-                tutorials[obj-1].SetActive(false);
+            else if(stage==2){
+                tutorials[stage].SetActive(true);
+                tutorials[stage-1].SetActive(false);
             }
-            else if(obj==3){
-                tutorials[obj].SetActive(true);
-                tutorials[obj-1].SetActive(false);
+            else if(stage==3){
+                tutorials[stage].SetActive(true);
+                tutorials[stage-1].SetActive(false);
             }
-            else if(obj==4){
-                tutorials[obj].SetActive(true);
-                tutorials[obj-1].SetActive(false);
+            else if(stage==4){
+                tutorials[stage].SetActive(true);
+                tutorials[stage-1].SetActive(false);
             }
-            else if(obj==5){
-                tutorials[obj].SetActive(true);
-                tutorials[obj-1].SetActive(false);
+            else if(stage==5){
+                tutorials[stage].SetActive(true);
+                tutorials[stage-1].SetActive(false);
             }
-            else if(obj==6){
-                tutorials[obj].SetActive(true);
-                tutorials[obj-1].SetActive(false);
+            else if(stage==6){
+                tutorials[stage].SetActive(true);
+                tutorials[stage-1].SetActive(false);
             }
-            else if(obj==7){
-                tutorials[obj].SetActive(true);
-                tutorials[obj-1].SetActive(false);
+            else if(stage==7){
+                tutorials[stage].SetActive(true);
+                tutorials[stage-1].SetActive(false);
             }
-            else if( obj== 8){
+            else if( stage== 8){
                 // Stage 8 has no panel of its own; it hides the last one and ends the tutorial for
                 // later sessions.
-                tutorials[obj-1].SetActive(false);
+                tutorials[stage-1].SetActive(false);
                 PlayerPrefs.SetInt("TutorialFinished", 1);
             }
         }
