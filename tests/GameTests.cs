@@ -8,7 +8,7 @@ using UnityEngine.Advertisements;
 using Xunit;
 using static Scene;
 
-public class JobTests
+public class GameTests
 {
     static string[] Children(Transform container) =>
         Enumerable.Range(0, container.childCount).Select(i => container.GetChild(i).gameObject.name).ToArray();
